@@ -1,0 +1,13 @@
+using UnityEngine;
+
+namespace JALNERO.Editors.UI
+{
+    /// <summary>
+    /// Links a view to the object that acts as its modal and to its own object.
+    /// </summary>
+    public interface IModalView
+    {
+        GameObject getModalGameObject();
+        GameObject getMyGameObject();
+    }
+}

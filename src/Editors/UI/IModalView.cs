@@ -1,0 +1,18 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Events;
+namespace JALNERO.Editors.UI
+{
+    /// <summary>
+    /// Contract for views that show, hide and report a modal container.
+    /// </summary>
+    public interface IModalView
+    {
+        GameObject modalContainer();
+
+        void show();
+
+        void hide();
+        bool isActive();
+    }
+}
