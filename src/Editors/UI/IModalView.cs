@@ -6,7 +6,7 @@ namespace JALNERO.Editors.UI
     /// <summary>
     /// Contract for views that show, hide and report a modal container.
     /// </summary>
-    public interface IModalView
+    public partial interface IModalView
     {
         GameObject modalContainer();
 

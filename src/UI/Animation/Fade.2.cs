@@ -8,7 +8,7 @@ namespace JALNERO.UI.Animation
     /// Fades every UI Image and Text under referenceItem in or out over 0.32 seconds; optionally
     /// destroys the container once faded out.
     /// </summary>
-    internal class Fade : MonoBehaviour, IAnimatable
+    public partial class Fade : MonoBehaviour, IAnimatable
     {
         public RectTransform referenceItem;
         public Glide.Tweener tweener;

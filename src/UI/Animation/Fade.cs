@@ -16,5 +16,18 @@ namespace JALNERO.UI.Animation
             UpdateState();
         }
 
+        private float alpha;
+
+        /// <summary>
+        /// Puts alpha on the CanvasGroup, which takes clicks only while alpha is above 0.
+        /// </summary>
+        private void UpdateState()
+        {
+            CanvasGroup group = GetComponent<CanvasGroup>();
+            group.alpha = alpha;
+            group.interactable = alpha > 0;
+            group.blocksRaycasts = alpha > 0;
+        }
+
     }
 }

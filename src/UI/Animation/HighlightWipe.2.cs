@@ -10,7 +10,7 @@ namespace JALNERO.UI.Animation
     /// Sweeps a grey bar across the element, growing from the left edge and then shrinking toward
     /// the right, hiding or revealing the element's renderers midway.
     /// </summary>
-    internal class HighlightWipe : MonoBehaviour, IAnimatable
+    public partial class HighlightWipe : MonoBehaviour, IAnimatable
     {
         private RectTransform rt;
         private UnityEngine.UI.Image im;
@@ -44,6 +44,8 @@ namespace JALNERO.UI.Animation
         {
             if (referenceItem == null)
                 referenceItem = (RectTransform)transform;
+            if (crossFade == null)
+                crossFade = GetComponent<CanvasGroup>();
             tweener = new Tweener();
             // The bar is a child object created at runtime and ignored by layout groups, so it
             // overlays the element without shifting siblings.

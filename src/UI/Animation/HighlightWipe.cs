@@ -16,5 +16,8 @@ namespace JALNERO.UI.Animation
             crossFade.blocksRaycasts = interactable;
 
         }
+
+        private CanvasGroup crossFade;
+        public bool interactable = true;
     }
 }

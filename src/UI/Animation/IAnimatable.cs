@@ -7,7 +7,7 @@ namespace JALNERO.UI.Animation
     public enum AnimationStatus { enabling, enabled, disabling, disabled, in_reset };
 
 
-    public interface IAnimatable
+    public partial interface IAnimatable
     {
         void on();
 

@@ -8,7 +8,7 @@ namespace JALNERO.UI.Animation
     /// Grows the element vertically from zero height to full over 0.32 seconds, or shrinks it back
     /// and optionally destroys it.
     /// </summary>
-    internal class ScaleUp : MonoBehaviour, IAnimatable
+    public partial class ScaleUp : IAnimatable
     {
         public RectTransform referenceItem;
         public Glide.Tweener tweener;
@@ -23,6 +23,8 @@ namespace JALNERO.UI.Animation
             container = gameObject;
             if (referenceItem == null)
                 referenceItem = gameObject.GetComponent<RectTransform>();
+            _rectTransform = gameObject.GetComponent<RectTransform>();
+            _defaultPosition = _rectTransform.anchoredPosition;
             if (contentSizeFitter == null)
                 contentSizeFitter = gameObject.GetComponentInParent<ContentSizeFitter>(true);
             tweener = new Glide.Tweener();

@@ -14,5 +14,8 @@ namespace JALNERO.UI.Animation
             _rectTransform.anchoredPosition = new Vector3(_defaultPosition.x, _defaultPosition.y, _defaultPosition.z) * f;
             base.UpdateAlpha(f);
         }
+
+        private RectTransform _rectTransform;
+        private Vector3 _defaultPosition;
     }
 }

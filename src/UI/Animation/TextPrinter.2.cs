@@ -10,7 +10,7 @@ namespace JALNERO.UI.Animation
     /// Typewriter effect: reveals text left to right, with the rest drawn transparent so the final
     /// layout is reserved from the start.
     /// </summary>
-    public class TextPrinter : MonoBehaviour
+    public partial class TextPrinter : MonoBehaviour
     {
         public TextMeshProUGUI textComponentTM;
         public Text textComponent;
@@ -77,6 +77,8 @@ namespace JALNERO.UI.Animation
                 usingTm = true;
             }
             textStartTime = Time.unscaledTime;
+            if (localizedStringEvent != null)
+                localizedStringEvent.OnUpdateString.AddListener(OnStringChanged);
 
             //This just avoids text settings overriding localized text
             if (text == "")
@@ -107,6 +109,8 @@ namespace JALNERO.UI.Animation
             // Leaves the full text in place so a panel disabled midway does not keep a
             // half-revealed string.
             done = true;
+            if (localizedStringEvent != null)
+                localizedStringEvent.OnUpdateString.RemoveListener(OnStringChanged);
             if (usingTm)
             {
                 textComponentTM.text = text;

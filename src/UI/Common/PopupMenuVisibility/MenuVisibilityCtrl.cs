@@ -17,5 +17,23 @@ namespace JALNERO.UI.Common.PopupMenuVisibility
 
         private GameObject _invisibleBG;
 
+        /// <summary>
+        /// Puts the background just behind the menu, so a click anywhere else closes it, and shows
+        /// the menu.
+        /// </summary>
+        public void show()
+        {
+            _invisibleBG = Instantiate(_invisibleBGPrefab, transform.parent);
+            _invisibleBG.transform.SetSiblingIndex(transform.GetSiblingIndex());
+            _invisibleBG.GetComponent<InvisibleBGCtrl>().setParentCtrl(this);
+            GetComponent<Fade>().UpdateAlpha(1);
+        }
+
+        public void hide()
+        {
+            Destroy(_invisibleBG);
+            GetComponent<Fade>().UpdateAlpha(0);
+        }
+
     }
 }
