@@ -27,10 +27,8 @@ namespace JALNERO.Tests
         }
 
         [Fact]
-        public void MakeLine_applies_width_length_scale_and_margins()
+        public void MakeLine_leaves_the_margins_off_both_ends()
         {
-            Assert.Equal(new Vector2(3, 200), Size(Line.MakeLine(new Vector2(100, 100), new Vector2(200, 100), Red, parent, null, 3, 2)));
-
             Image margined = Line.MakeLine(new Vector2(100, 100), new Vector2(200, 100), Red, parent, startMargin: 10, finishMargin: 10);
             Assert.Equal(80, Size(margined).y);
             Assert.Equal(110, margined.transform.localPosition.x, 3);

@@ -7,6 +7,8 @@ namespace JALNERO.UI.Animation
     [RequireComponent(typeof(CanvasGroup))]
     public partial class Fade : MonoBehaviour
     {
+        private float alpha;
+
         /// <summary>
         /// Stores the alpha, then calls UpdateState so the new value takes effect.
         /// </summary>
@@ -15,8 +17,6 @@ namespace JALNERO.UI.Animation
             alpha = a;
             UpdateState();
         }
-
-        private float alpha;
 
         /// <summary>
         /// Puts alpha on the CanvasGroup, which takes clicks only while alpha is above 0.

@@ -6,6 +6,9 @@ namespace JALNERO.UI.Animation
 {
     public partial class HighlightWipe : MonoBehaviour
     {
+        private CanvasGroup crossFade;
+        public bool interactable = true;
+
         /// <summary>
         /// Interactivity and raycast blocking follow the interactable flag, whatever the alpha.
         /// </summary>
@@ -16,8 +19,5 @@ namespace JALNERO.UI.Animation
             crossFade.blocksRaycasts = interactable;
 
         }
-
-        private CanvasGroup crossFade;
-        public bool interactable = true;
     }
 }
