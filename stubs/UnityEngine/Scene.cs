@@ -161,14 +161,12 @@ namespace UnityEngine
             {
                 copy.transform.ReplaceWith(new RectTransform());
             }
-            foreach (Component component in original.components)
+            copies[original.transform] = copy.transform;
+            foreach (Component component in original.components.Skip(1))
             {
-                Component made = component is Transform ? copy.transform : (Component)Activator.CreateInstance(component.GetType());
+                Component made = (Component)Activator.CreateInstance(component.GetType());
                 made.gameObject = copy;
-                if (made != copy.transform)
-                {
-                    copy.components.Add(made);
-                }
+                copy.components.Add(made);
                 copies[component] = made;
             }
             foreach (Transform child in original.transform.children)

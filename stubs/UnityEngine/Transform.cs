@@ -25,7 +25,11 @@ namespace UnityEngine
 
         private List<Transform> siblings => parentTransform is null ? Scene.roots : parentTransform.children;
 
-        private Rotation rotation => parentTransform is null ? localRotation : parentTransform.rotation * localRotation;
+        private Rotation rotation
+        {
+            get => parentTransform is null ? localRotation : parentTransform.rotation * localRotation;
+            set => localRotation = parentTransform is null ? value : Rotation.Inverse(parentTransform.rotation) * value;
+        }
 
         public Vector3 position
         {
@@ -40,11 +44,7 @@ namespace UnityEngine
                 Matrix m = Matrix.CreateFromQuaternion(rotation);
                 return new Vector3(Degrees(MathF.Asin(Math.Clamp(-m.M32, -1, 1))), Degrees(MathF.Atan2(m.M31, m.M33)), Degrees(MathF.Atan2(m.M12, m.M22)));
             }
-            set
-            {
-                Rotation world = Rotation.CreateFromYawPitchRoll(value.y * MathF.PI / 180, value.x * MathF.PI / 180, value.z * MathF.PI / 180);
-                localRotation = parentTransform is null ? world : Rotation.Inverse(parentTransform.rotation) * world;
-            }
+            set => rotation = Rotation.CreateFromYawPitchRoll(value.y * MathF.PI / 180, value.x * MathF.PI / 180, value.z * MathF.PI / 180);
         }
 
         public Vector3 forward => Rotate(rotation, new Vector3(0, 0, 1));
@@ -59,7 +59,7 @@ namespace UnityEngine
             if (worldPositionStays)
             {
                 position = worldPosition;
-                localRotation = parent is null ? worldRotation : Rotation.Inverse(parent.rotation) * worldRotation;
+                rotation = worldRotation;
             }
         }
 
