@@ -1,0 +1,21 @@
+using UnityEngine.UI;
+using UnityEngine;
+using UnityEngine.Events;
+
+namespace JALNERO.UI.Animation
+{
+    [RequireComponent(typeof(RectTransform))]
+    public partial class ScaleUp : Fade
+    {
+        private RectTransform _rectTransform;
+        private Vector3 _defaultPosition;
+
+        public void UpdateView(float f)
+        {
+            // Position and alpha share f: at 0.5 the panel sits halfway from the origin, half
+            // transparent.
+            _rectTransform.anchoredPosition = new Vector3(_defaultPosition.x, _defaultPosition.y, _defaultPosition.z) * f;
+            base.UpdateAlpha(f);
+        }
+    }
+}
