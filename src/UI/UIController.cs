@@ -94,11 +94,11 @@ namespace JALNERO.UI
             }
         }
 
-        public static void startAnimation(GameObject sb)
+        public static void startAnimation(GameObject obj)
         {
             // Calls on() for each IAnimatable in the object and its children. Inactive objects are
             // skipped, so an inactive clone animates nothing.
-            foreach (Animation.IAnimatable am in sb.GetComponentsInChildren<MonoBehaviour>().Where(a => a.GetType().GetInterfaces().Any(k => k == typeof(Animation.IAnimatable))).Select(a => (Animation.IAnimatable)a).ToArray())
+            foreach (Animation.IAnimatable am in obj.GetComponentsInChildren<MonoBehaviour>().Where(a => a.GetType().GetInterfaces().Any(k => k == typeof(Animation.IAnimatable))).Select(a => (Animation.IAnimatable)a).ToArray())
             {
                 am.on();
             }
@@ -129,10 +129,10 @@ namespace JALNERO.UI
         {
             // When animatables are present, removal is left to off(true), and isMarkedForDeath
             // prevents a second call. With none present, the button is destroyed at once.
-            var IFCS = button.GetComponentsInChildren<MonoBehaviour>().Where(a => a.GetType().GetInterfaces().Any(k => k == typeof(Animation.IAnimatable))).Select(a => (Animation.IAnimatable)a).ToArray();
-            if (IFCS.Length > 0)
+            var animatables = button.GetComponentsInChildren<MonoBehaviour>().Where(a => a.GetType().GetInterfaces().Any(k => k == typeof(Animation.IAnimatable))).Select(a => (Animation.IAnimatable)a).ToArray();
+            if (animatables.Length > 0)
             {
-                foreach (Animation.IAnimatable am in IFCS)
+                foreach (Animation.IAnimatable am in animatables)
                 {
                     if (!am.isMarkedForDeath())
                     {

@@ -76,8 +76,8 @@ namespace JALNERO.UI.Utility.Line
             if (!dontCull)
             {
                 // Caps the length at screen width plus height.
-                float m_lengthMax = Screen.width + Screen.height;
-                if (tot_length > m_lengthMax) tot_length = m_lengthMax;
+                float lengthMax = Screen.width + Screen.height;
+                if (tot_length > lengthMax) tot_length = lengthMax;
             }
             transform.sizeDelta = new Vector2(width, tot_length);
             if (startMargin != 0f) NewImage.transform.Translate(new Vector3(0, startMargin * lengthScale, 0));
