@@ -14,7 +14,7 @@ namespace JALNERO.UI.Animation
         {
             // Position and alpha share f: at 0.5 the panel sits halfway from the origin, half
             // transparent.
-            _rectTransform.anchoredPosition = new Vector3(_defaultPosition.x, _defaultPosition.y, _defaultPosition.z) * f;
+            _rectTransform.anchoredPosition = _defaultPosition * f;
             base.UpdateAlpha(f);
         }
     }

@@ -94,13 +94,7 @@ namespace JALNERO.UI.Animation
                     setText(textComponent.text);
                 }
             }
-            if (usingTm)
-            {
-                updateText(0);
-            } else
-            {
-                updateText(0);
-            }
+            updateText(0);
             done = false;
         }
 

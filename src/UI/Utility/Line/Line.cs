@@ -28,11 +28,9 @@ namespace JALNERO.UI.Utility.Line
             // trims only the far end.
             if (!dontCull && !fromOnscreen)
             {
-                Vector2 T = new Vector2(from.x, from.y);
-                from.x = to.x;
-                from.y = to.y;
-                to.x = T.x;
-                to.y = T.y;
+                Vector2 oldFrom = from;
+                from = to;
+                to = oldFrom;
             }
 
 
